@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Jalvavans;
 using Xunit;
 
 // The stand-in board is described by the process's environment, so tests run one at a time.
@@ -21,6 +22,17 @@ namespace obmevel.Tests
 			Environment.SetEnvironmentVariable("OBMEVEL_PRODUCT", product);
 			Environment.SetEnvironmentVariable("OBMEVEL_FIRMWARE", firmware);
 			return firmware;
+		}
+
+		/// <summary>
+		/// Opens the board with this serial as obmevelManager does.
+		/// </summary>
+		public static GPPJalvavan Open(int serial = 4242)
+		{
+			GPPJalvavan gpp = new GPPJalvavan();
+			gpp.open(serial);
+			gpp.waitForAttachment(100);
+			return gpp;
 		}
 	}
 }

@@ -9,9 +9,7 @@ namespace obmevel.Tests
 		public void EraseOutsideUpgradeModeThrowsTheLibrarysDescription()
 		{
 			Board.Describe("4242");
-			GPPJalvavan gpp = new GPPJalvavan();
-			gpp.open(4242);
-			gpp.waitForAttachment(100);
+			GPPJalvavan gpp = Board.Open();
 
 			JalvavanException e = Assert.Throws<JalvavanException>(() => gpp.GPPeraseFirmware());
 			Assert.Equal("Not supported outside firmware upgrade mode.", e.Message);
