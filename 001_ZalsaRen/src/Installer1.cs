@@ -73,10 +73,10 @@ namespace ZalsaRen
                 {
                     if (state)
                     {
-                        // Registry value names are case-insensitive, so this check finds the value
-                        // written below. An existing entry keeps its old path.
+                        // The check, the write and the delete use one value name, so this check finds
+                        // the value written below. An existing entry keeps its old path.
                         if( rkApp.GetValue("ObmevelManager") == null)
-                            rkApp.SetValue("obmevelManager", path , RegistryValueKind.String);
+                            rkApp.SetValue("ObmevelManager", path , RegistryValueKind.String);
                     }
                     else
                     {
