@@ -47,8 +47,8 @@ namespace ZalsaRen
 
         public void killProcess(String name)
         {
-            // Any error, including one from Kill, ends the loop silently and kills no further
-            // processes.
+            // An error in listing the processes is ignored; one that has exited or can't be
+            // killed is skipped and the rest are still killed.
             try
             {
                 Process[] allProc = Process.GetProcessesByName(name);
@@ -56,7 +56,15 @@ namespace ZalsaRen
                 {
                     // Skips the setup process itself in case it shares the target name.
                     if (proc.Id != Process.GetCurrentProcess().Id)
-                        proc.Kill();
+                    {
+                        try
+                        {
+                            proc.Kill();
+                        }
+                        catch
+                        {
+                        }
+                    }
                 }
             }
             catch
@@ -68,20 +76,22 @@ namespace ZalsaRen
         {
             try
             {
-                RegistryKey rkApp = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-                if (rkApp != null)
+                using (RegistryKey rkApp = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
                 {
-                    if (state)
+                    if (rkApp != null)
                     {
-                        // The check, the write and the delete use one value name, so this check finds
-                        // the value written below. An existing entry keeps its old path.
-                        if( rkApp.GetValue("ObmevelManager") == null)
-                            rkApp.SetValue("ObmevelManager", path , RegistryValueKind.String);
-                    }
-                    else
-                    {
-                        if (rkApp.GetValue("ObmevelManager") != null)
-                            rkApp.DeleteValue("ObmevelManager");
+                        if (state)
+                        {
+                            // The check, the write and the delete use one value name, so this check finds
+                            // the value written below. An existing entry keeps its old path.
+                            if( rkApp.GetValue("ObmevelManager") == null)
+                                rkApp.SetValue("ObmevelManager", path , RegistryValueKind.String);
+                        }
+                        else
+                        {
+                            if (rkApp.GetValue("ObmevelManager") != null)
+                                rkApp.DeleteValue("ObmevelManager");
+                        }
                     }
                 }
             }

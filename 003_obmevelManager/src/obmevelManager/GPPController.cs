@@ -108,11 +108,13 @@ namespace obmevelManager
 			//Load up the file
 			if(fwup != null)
 			{
-				Stream s = _assembly.GetManifestResourceStream(fwup.filename);
-				byte[] fwdata = new byte[s.Length];
-				s.Read(fwdata, 0, Convert.ToInt32(s.Length));
+				using(Stream s = _assembly.GetManifestResourceStream(fwup.filename))
+				{
+					byte[] fwdata = new byte[s.Length];
+					s.Read(fwdata, 0, Convert.ToInt32(s.Length));
 
-				return fwdata;
+					return fwdata;
+				}
 			}
 
 			return null;
