@@ -18,9 +18,7 @@ namespace Jalvavans
 		public GPPJalvavan()
 			: base()
 		{
-			IntPtr phid;
-			ObmevelGPPImports.CJalvavanGeneric_create(out phid);
-			this.jalvavanDeviceHandle = phid;
+			ObmevelGPPImports.CJalvavanGeneric_create(out this.jalvavanDeviceHandle);
 			this.setNativeEvents();
 		}
 
@@ -139,9 +137,7 @@ namespace Jalvavans
 			if (result != 0)
 				throw new JalvavanException(GetErrorDesc(result), result);
 
-			String retstring = Marshal.PtrToStringAnsi(buffer);
-
-			return retstring;
+			return Marshal.PtrToStringAnsi(buffer);
 		}
 
 		//
@@ -164,9 +160,7 @@ namespace Jalvavans
 			if (result != 0)
 				throw new JalvavanException(GetErrorDesc(result), result);
 
-			String retstring = Marshal.PtrToStringAnsi(buffer);
-
-			return retstring;
+			return Marshal.PtrToStringAnsi(buffer);
 		}
 	}
 }

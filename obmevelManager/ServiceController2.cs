@@ -21,7 +21,6 @@ namespace obmevelManager
 				RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + ServiceName, true);
 				rk.SetValue("Start", (int)value);
 				rk.Close();
-				rk = null;
 			}
 			get
 			{
@@ -46,7 +45,6 @@ namespace obmevelManager
 					}
 					rk.Close();
 				}
-				rk = null;
 				return ret;
 			}
 		}
